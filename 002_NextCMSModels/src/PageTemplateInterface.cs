@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Linq;using System.Text;namespace NextCMS.Models{	public interface ITemplate : IDisposable	{		TemplateModel GetById(int id);        IEnumerable<TemplateModel> GetAllBySiteId(int SiteId);		int Save(TemplateModel page);		void Delete(int id);		void Edit(TemplateModel page);	}}
