@@ -26,5 +26,9 @@ namespace NextCMS.Models
         int Save(IForm page);
         void Delete(int id);
         void Edit(IForm page);
+        PageFormModel GetById(int id, int LanguageId);
+        IEnumerable<PageFormModel> GetAll(int LanguageId);
+        int Save(PageFormModel page);
+        void Edit(PageFormModel page);
     }
 }
