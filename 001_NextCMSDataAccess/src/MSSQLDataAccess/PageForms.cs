@@ -37,6 +37,26 @@ namespace NextCMS.DataAccess.MSSQLDataAccess
             throw new NotImplementedException();
         }
 
+        public PageFormModel GetById(int id, int LanguageId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IEnumerable<PageFormModel> GetAll(int LanguageId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public int Save(PageFormModel page)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Edit(PageFormModel page)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Throwing here means a using block ends in an exception even if nothing else was called.
         /// </summary>

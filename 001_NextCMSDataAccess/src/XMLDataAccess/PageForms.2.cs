@@ -10,22 +10,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
     /// <summary>
     /// XML-backed store for form settings, one entry per Id and language.
     /// </summary>
-    internal class PageForms : IPageForm
+    internal partial class PageForms : IPageForm
     {
-        #region Variable
-        String FilePath = HttpContext.Current.Server.MapPath("~") + "/App_Data/Modules/PageForms.xml";
-        XDocument doc = null;
-        #endregion
-
-        #region Constructor
-
-        public PageForms()
-        {
-            doc = XDocument.Load(FilePath);
-        }
-
-        #endregion Constructor
-
         #region Interface Implementation
         /// <summary>
         /// This returns null when the form has no entry in the given language. FormName,
@@ -102,19 +88,6 @@ namespace NextCMS.DataAccess.XMLDataAccess
         }
 
         /// <summary>
-        /// Removes all language versions of the form.
-        /// </summary>
-        public void Delete(int id)
-        {
-            var result =
-            from i in doc.Root.Elements("PageForm")
-            where (Int32)i.Element("Id") == id
-            select i;
-            result.Remove();
-            doc.Save(FilePath);
-        }
-
-        /// <summary>
         /// It throws if no entry matches both Id and language, because content is null then.
         /// </summary>
         public void Edit(PageFormModel page)
@@ -130,11 +103,6 @@ namespace NextCMS.DataAccess.XMLDataAccess
             content.SetElementValue("SubmitButtonText", page.SubmitButtonText);
             content.SetElementValue("CaptchaType", page.CaptchaType);
             doc.Save(FilePath);
-        }
-
-        public void Dispose()
-        {
-            this.doc = null;
         }
 
         #endregion Interface Implementation       

@@ -12,7 +12,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
     /// Form definitions are stored as generic PageForm elements; turning them into typed models is
     /// left to the model classes.
     /// </summary>
-    class PageForms : IPageForm
+    partial class PageForms : IPageForm
     {
         string FilePath = System.Web.HttpContext.Current.Server.MapPath("~") + "/App_Data/Modules/PageForms.xml";
         XDocument doc = null;
