@@ -41,7 +41,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                              Settings = d.Element("Settings") != null ? d.Element("Settings").Value : "",
                              SubModules = d.Elements("SubModules").Elements("SubModule").Select(s => new SubModule()
                              {
-                                 Id = (int)d.Element("Id"),
+                                 Id = (int)s.Element("Id"),
                                  Code = s.Element("Code").Value,
                                  Name = s.Element("Name").Value,
                                  Type = s.Element("Type") != null ? s.Element("Type").Value : "",
