@@ -149,7 +149,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
             var result = from d in docPages.Descendants("Page")
                          join pd in docPageInfoByLang.Descendants("PageInfoByLanguage") 
                          on (int)d.Element("Id") equals (int)pd.Element("PageId") into pageLang
-                         from pl in pageLang.DefaultIfEmpty()
+                         from pl in pageLang.DefaultIfEmpty(new XElement("PageInfoByLanguage"))
                          where (int)d.Element("SiteId") == SiteId && (((int?)pl.Element("LanguageId")) ?? 0) == LanguageId
                          select new PageModel()
                          {
