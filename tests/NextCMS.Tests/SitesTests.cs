@@ -1,5 +1,4 @@
 using System.Linq;
-using NextCMS.DataAccess;
 using NextCMS.Models;
 using Xunit;
 
@@ -10,7 +9,7 @@ namespace NextCMS.Tests
         [Fact]
         public void SavesReadsEditsAndDeletesSites()
         {
-            ISite sites = (ISite)Entities.CreateInstance<ISite>();
+            ISite sites = Open<ISite>();
             Assert.Equal(1, sites.Save(new SiteModel { Name = "Main", Description = "First" }));
             Assert.Equal(2, sites.Save(new SiteModel { Name = "Shop", Description = "Second", SystemDefined = true }));
 
@@ -19,13 +18,23 @@ namespace NextCMS.Tests
             Assert.Equal(2, sites.GetByName("SHOP").Id);
 
             sites.Edit(new SiteModel { Id = 1, Name = "Home", Description = "Edited" });
-            SiteModel edited = ((ISite)Entities.CreateInstance<ISite>()).GetById(1);
+            SiteModel edited = Open<ISite>().GetById(1);
             Assert.Equal("Home", edited.Name);
             Assert.Equal("Edited", edited.Description);
 
             sites.Delete(1);
-            Assert.Null(((ISite)Entities.CreateInstance<ISite>()).GetById(1));
+            Assert.Null(Open<ISite>().GetById(1));
             Assert.Single(sites.GetAll());
+        }
+
+        [Fact]
+        public void SaveAfterDeletingAMiddleSiteTakesTheHighestIdPlusOne()
+        {
+            ISite sites = Open<ISite>();
+            foreach (string name in new[] { "A", "B", "C" })
+                sites.Save(new SiteModel { Name = name, Description = "" });
+            sites.Delete(2);
+            Assert.Equal(4, sites.Save(new SiteModel { Name = "D", Description = "" }));
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Web;
 using System.Web.Hosting;
+using NextCMS.DataAccess;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -32,6 +33,14 @@ namespace NextCMS.Tests
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", Root);
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("", "", new StringWriter()));
+        }
+
+        /// <summary>
+        /// A store from the factory, loading its files anew.
+        /// </summary>
+        protected static T Open<T>()
+        {
+            return (T)Entities.CreateInstance<T>();
         }
     }
 }
