@@ -31,5 +31,20 @@ namespace NextCMS.Tests
             templates.Delete(id);
             Assert.Null(Open<ITemplate>().GetById(id));
         }
+
+        [Fact]
+        public void StoresOpenedTogetherKeepEachOthersTemplates()
+        {
+            ITemplate first = Open<ITemplate>();
+            ITemplate second = Open<ITemplate>();
+            var plain = new TemplateModel { SiteId = 1, Name = "Plain", Content = "", TemplateImageName = "", lstPageSections = new List<PageSections>() };
+            int plainId = first.Save(plain);
+            int wideId = second.Save(new TemplateModel { SiteId = 1, Name = "Wide", Content = "", TemplateImageName = "", lstPageSections = new List<PageSections>() });
+            plain.Name = "Edited";
+            first.Edit(plain);
+
+            Assert.NotEqual(plainId, wideId);
+            Assert.Equal(new[] { "Edited", "Wide" }, Open<ITemplate>().GetAllBySiteId(1).Select(t => t.Name));
+        }
     }
 }

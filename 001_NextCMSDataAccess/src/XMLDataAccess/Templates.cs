@@ -9,7 +9,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
 {
     /// <summary>
     /// Reads and writes the template store in App_Data/Templates.xml; each instance loads the whole
-    /// file once and every write saves the whole document back.
+    /// file once, and every write reloads it under one lock for all instances, then saves the whole
+    /// document back.
     /// </summary>
     internal class Templates :ITemplate,IDisposable
     {
@@ -19,6 +20,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         /// </summary>
         string FilePath = HttpContext.Current.Server.MapPath("~") + "/App_Data/Templates.xml";
         XDocument doc = null;
+        static readonly object FileLock = new object();
         public Templates()
         {
             doc = XDocument.Load(FilePath);
@@ -78,73 +80,85 @@ namespace NextCMS.DataAccess.XMLDataAccess
         /// </summary>
         public int Save(TemplateModel page)
         {
-            var query = (from d in doc.Descendants("Template")
-                         select new TemplateModel
-                         {
-                             Id =(int)d.Element("Id")
-                         });
-            // An empty store starts at 1; ids freed by Delete below the maximum are not reused.
-            if (query.Count() > 0)
-                page.Id = query.Max(s => s.Id) + 1;
-            else
-                page.Id = 1;
-
-            XElement Sections = new XElement("Sections");
-            // Throws if lstPageSections is null; an empty list still writes an empty Sections
-            // element.
-            foreach (var item in page.lstPageSections)
+            lock (FileLock)
             {
-                XElement el1 = new XElement("Section",
-                                 new XElement("Id", item.Id),
-                                 new XElement("Name", item.Name),
-                                 new XElement("SectionId", item.SectionId)
-                                 );
-                    Sections.Add(el1);
-            }
-            XElement el = new XElement("Template",
-                new XElement("Id",page.Id),
-                new XElement("SiteId",page.SiteId),
-                new XElement("Name",page.Name),
-                new XElement("WebResourceId",page.WebResourceId),
-                new XElement("Content",page.Content),
-                new XElement("TemplateImageName",page.TemplateImageName),
-                                 Sections
+                doc = XDocument.Load(FilePath);
+                var query = (from d in doc.Descendants("Template")
+                             select new TemplateModel
+                             {
+                                 Id =(int)d.Element("Id")
+                             });
+                // An empty store starts at 1; ids freed by Delete below the maximum are not reused.
+                if (query.Count() > 0)
+                    page.Id = query.Max(s => s.Id) + 1;
+                else
+                    page.Id = 1;
+
+                XElement Sections = new XElement("Sections");
+                // Throws if lstPageSections is null; an empty list still writes an empty Sections
+                // element.
+                foreach (var item in page.lstPageSections)
+                {
+                    XElement el1 = new XElement("Section",
+                                     new XElement("Id", item.Id),
+                                     new XElement("Name", item.Name),
+                                     new XElement("SectionId", item.SectionId)
+                                     );
+                        Sections.Add(el1);
+                }
+                XElement el = new XElement("Template",
+                    new XElement("Id",page.Id),
+                    new XElement("SiteId",page.SiteId),
+                    new XElement("Name",page.Name),
+                    new XElement("WebResourceId",page.WebResourceId),
+                    new XElement("Content",page.Content),
+                    new XElement("TemplateImageName",page.TemplateImageName),
+                                     Sections
                                
-                );
-            doc.Root.Add(el);
-            // The write goes straight to disk, so other open instances keep their older in-memory
-            // copy.
-            doc.Save(FilePath);
-            return page.Id;
+                    );
+                doc.Root.Add(el);
+                // The write goes straight to disk; other open instances read their older in-memory
+                // copy until their next write reloads the file.
+                doc.Save(FilePath);
+                return page.Id;
+            }
         }
         public void Delete(int id)
         {
-            // Removing an id that does not exist still saves the file unchanged.
-            doc.Root.Elements("Template").Where(i => (int)i.Element("Id") == id).Remove();
-            doc.Save(FilePath);
+            lock (FileLock)
+            {
+                doc = XDocument.Load(FilePath);
+                // Removing an id that does not exist still saves the file unchanged.
+                doc.Root.Elements("Template").Where(i => (int)i.Element("Id") == id).Remove();
+                doc.Save(FilePath);
+            }
         }
         public void Edit(TemplateModel page)
         {
-            // Null when the id is missing, which makes the next line throw NullReferenceException.
-            var ele = doc.Root.Elements("Template").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
-            // Existing sections are cleared and rebuilt from the model, so the saved list always
-            // matches page.lstPageSections.
-            ele.Element("Sections").RemoveAll();
-
-            foreach (var item in page.lstPageSections)
+            lock (FileLock)
             {
-                XElement el = new XElement("Section", new XElement("Id", item.Id),
-                                new XElement("Name", item.Name),
-                                new XElement("SectionId", item.SectionId)
-                                );
-                ele.Element("Sections").Add(el);
+                doc = XDocument.Load(FilePath);
+                // Null when the id is missing, which makes the next line throw NullReferenceException.
+                var ele = doc.Root.Elements("Template").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
+                // Existing sections are cleared and rebuilt from the model, so the saved list always
+                // matches page.lstPageSections.
+                ele.Element("Sections").RemoveAll();
+
+                foreach (var item in page.lstPageSections)
+                {
+                    XElement el = new XElement("Section", new XElement("Id", item.Id),
+                                    new XElement("Name", item.Name),
+                                    new XElement("SectionId", item.SectionId)
+                                    );
+                    ele.Element("Sections").Add(el);
+                }
+                ele.SetElementValue("SiteId", page.SiteId);
+                ele.SetElementValue("Content", page.Content);
+                ele.SetElementValue("Name", page.Name);
+                ele.SetElementValue("WebResourceId", page.WebResourceId);
+                ele.SetElementValue("TemplateImageName", page.TemplateImageName);
+                doc.Save(FilePath);
             }
-            ele.SetElementValue("SiteId", page.SiteId);
-            ele.SetElementValue("Content", page.Content);
-            ele.SetElementValue("Name", page.Name);
-            ele.SetElementValue("WebResourceId", page.WebResourceId);
-            ele.SetElementValue("TemplateImageName", page.TemplateImageName);
-            doc.Save(FilePath);
         }
         public void Dispose()
         {
