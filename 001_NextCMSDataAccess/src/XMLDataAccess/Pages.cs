@@ -7,8 +7,8 @@ using System.Xml.Linq;
 namespace NextCMS.DataAccess.XMLDataAccess
 {
     /// <summary>
-    /// Both XML files are loaded once per instance; every write saves the whole document back to
-    /// its file.
+    /// Both XML files are loaded once per instance; every write reloads them under one lock for
+    /// all instances, then saves the whole document back to its file.
     /// </summary>
     class Pages : IPage, IDisposable
     {
@@ -20,6 +20,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         string FilePath1 = System.Web.HttpContext.Current.Server.MapPath("~") + "/App_Data/PageInfoByLanguage.xml";
         XDocument docPages = null;
         XDocument docPageInfoByLang = null;
+        static readonly object FileLock = new object();
 
         /// <summary>
         /// A missing or malformed file makes XDocument.Load throw, so construction fails.
@@ -226,93 +227,30 @@ namespace NextCMS.DataAccess.XMLDataAccess
         /// </summary>
         public int Save(PageModel page)
         {
-            var pages = from d in docPages.Descendants("Page")
-                        select new PageModel()
-                        {
-                            Id = (int)d.Element("Id")
-                        };
-
-            if (pages.Count() > 0)
-                page.Id = pages.Max(s => s.Id) + 1;
-            else
-                page.Id = 1;
-
-            XElement element = new XElement("Page",
-            new XElement("Id", page.Id),
-            new XElement("SiteId", page.SiteId),
-            new XElement("FileName", page.FileName));
-            // Pages.xml is saved before the language row is built, so a failure after this point
-            // leaves a page with no PageInfoByLanguage row.
-            docPages.Root.Add(element);
-            docPages.Save(FilePath);
-
-            int pageLangId = 0;
-            var pagesInfoLang = from d in docPageInfoByLang.Descendants("PageInfoByLanguage")
-                                select new PageModel()
-                                {
-                                    Id = (int)d.Element("Id")
-                                };
-
-            // The language row Id is numbered on its own, independent of page.Id; for example rows
-            // 1 to 9 give 10 even when the new page is 3.
-            if (pagesInfoLang.Count() > 0)
-                pageLangId = pagesInfoLang.Max(s => s.Id) + 1;
-            else
-                pageLangId = 1;
-
-            XElement element1 = new XElement("PageInfoByLanguage",
-            new XElement("Id", pageLangId),
-            new XElement("PageId", page.Id),
-            new XElement("LanguageId", page.LanguageId),
-            new XElement("MasterPageId",page.MasterPageId),
-            new XElement("Title", page.Title),
-            new XElement("MetaKeywords", page.MetaKeywords),
-            new XElement("MetaDescription",page.MetaDescription)
-            );
-            docPageInfoByLang.Root.Add(element1);
-            docPageInfoByLang.Save(FilePath1);
-
-            // The caller's model is also changed, since page.Id was overwritten above.
-            return page.Id;
-        }
-
-        public void Delete(int id)
-        {
-            // Language rows are removed and saved first, so a failure afterwards leaves a page
-            // with no language rows rather than orphaned rows pointing to a missing page.
-            docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("PageId") == id).Remove();
-            docPageInfoByLang.Save(FilePath1);
-
-            docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == id).Remove();
-            docPages.Save(FilePath);
-        }
-
-
-        /// <summary>
-        /// Only FileName is rewritten on the page element; SiteId keeps its stored value.
-        /// FirstOrDefault returns null for an unknown page.Id, and the next line then throws.
-        /// </summary>
-        public void Edit(PageModel page)
-        {
-            XElement element = docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
-            element.SetElementValue("FileName", page.FileName);
-            docPages.Save(FilePath);
-
-
-            // PageLanguageId above 0 means an existing language row is updated in place;
-            // LanguageId and PageId on that row are left as stored. Otherwise a new row is added
-            // for page.LanguageId, with Id taken from the current maximum plus one.
-            if (page.PageLanguageId > 0)
+            lock (FileLock)
             {
-                XElement element1 = docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("Id") == page.PageLanguageId).FirstOrDefault();
-                element1.SetElementValue("MasterPageId", page.MasterPageId);
-                element1.SetElementValue("Title", page.Title);
-                element1.SetElementValue("MetaKeywords", page.MetaKeywords);
-                element1.SetElementValue("MetaDescription", page.MetaDescription);
-                docPageInfoByLang.Save(FilePath1);
-            }
-            else
-            {
+                docPages = XDocument.Load(FilePath);
+                docPageInfoByLang = XDocument.Load(FilePath1);
+                var pages = from d in docPages.Descendants("Page")
+                            select new PageModel()
+                            {
+                                Id = (int)d.Element("Id")
+                            };
+
+                if (pages.Count() > 0)
+                    page.Id = pages.Max(s => s.Id) + 1;
+                else
+                    page.Id = 1;
+
+                XElement element = new XElement("Page",
+                new XElement("Id", page.Id),
+                new XElement("SiteId", page.SiteId),
+                new XElement("FileName", page.FileName));
+                // Pages.xml is saved before the language row is built, so a failure after this point
+                // leaves a page with no PageInfoByLanguage row.
+                docPages.Root.Add(element);
+                docPages.Save(FilePath);
+
                 int pageLangId = 0;
                 var pagesInfoLang = from d in docPageInfoByLang.Descendants("PageInfoByLanguage")
                                     select new PageModel()
@@ -320,6 +258,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
                                         Id = (int)d.Element("Id")
                                     };
 
+                // The language row Id is numbered on its own, independent of page.Id; for example rows
+                // 1 to 9 give 10 even when the new page is 3.
                 if (pagesInfoLang.Count() > 0)
                     pageLangId = pagesInfoLang.Max(s => s.Id) + 1;
                 else
@@ -329,15 +269,91 @@ namespace NextCMS.DataAccess.XMLDataAccess
                 new XElement("Id", pageLangId),
                 new XElement("PageId", page.Id),
                 new XElement("LanguageId", page.LanguageId),
-                new XElement("MasterPageId", page.MasterPageId),
+                new XElement("MasterPageId",page.MasterPageId),
                 new XElement("Title", page.Title),
                 new XElement("MetaKeywords", page.MetaKeywords),
-                new XElement("MetaDescription", page.MetaDescription)
+                new XElement("MetaDescription",page.MetaDescription)
                 );
                 docPageInfoByLang.Root.Add(element1);
                 docPageInfoByLang.Save(FilePath1);
-            }
 
+                // The caller's model is also changed, since page.Id was overwritten above.
+                return page.Id;
+            }
+        }
+
+        public void Delete(int id)
+        {
+            lock (FileLock)
+            {
+                docPages = XDocument.Load(FilePath);
+                docPageInfoByLang = XDocument.Load(FilePath1);
+                // Language rows are removed and saved first, so a failure afterwards leaves a page
+                // with no language rows rather than orphaned rows pointing to a missing page.
+                docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("PageId") == id).Remove();
+                docPageInfoByLang.Save(FilePath1);
+
+                docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == id).Remove();
+                docPages.Save(FilePath);
+            }
+        }
+
+
+        /// <summary>
+        /// Only FileName is rewritten on the page element; SiteId keeps its stored value.
+        /// FirstOrDefault returns null for an unknown page.Id, and the next line then throws.
+        /// </summary>
+        public void Edit(PageModel page)
+        {
+            lock (FileLock)
+            {
+                docPages = XDocument.Load(FilePath);
+                docPageInfoByLang = XDocument.Load(FilePath1);
+                XElement element = docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
+                element.SetElementValue("FileName", page.FileName);
+                docPages.Save(FilePath);
+
+
+                // PageLanguageId above 0 means an existing language row is updated in place;
+                // LanguageId and PageId on that row are left as stored. Otherwise a new row is added
+                // for page.LanguageId, with Id taken from the current maximum plus one.
+                if (page.PageLanguageId > 0)
+                {
+                    XElement element1 = docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("Id") == page.PageLanguageId).FirstOrDefault();
+                    element1.SetElementValue("MasterPageId", page.MasterPageId);
+                    element1.SetElementValue("Title", page.Title);
+                    element1.SetElementValue("MetaKeywords", page.MetaKeywords);
+                    element1.SetElementValue("MetaDescription", page.MetaDescription);
+                    docPageInfoByLang.Save(FilePath1);
+                }
+                else
+                {
+                    int pageLangId = 0;
+                    var pagesInfoLang = from d in docPageInfoByLang.Descendants("PageInfoByLanguage")
+                                        select new PageModel()
+                                        {
+                                            Id = (int)d.Element("Id")
+                                        };
+
+                    if (pagesInfoLang.Count() > 0)
+                        pageLangId = pagesInfoLang.Max(s => s.Id) + 1;
+                    else
+                        pageLangId = 1;
+
+                    XElement element1 = new XElement("PageInfoByLanguage",
+                    new XElement("Id", pageLangId),
+                    new XElement("PageId", page.Id),
+                    new XElement("LanguageId", page.LanguageId),
+                    new XElement("MasterPageId", page.MasterPageId),
+                    new XElement("Title", page.Title),
+                    new XElement("MetaKeywords", page.MetaKeywords),
+                    new XElement("MetaDescription", page.MetaDescription)
+                    );
+                    docPageInfoByLang.Root.Add(element1);
+                    docPageInfoByLang.Save(FilePath1);
+                }
+
+            }
         }
 
         /// <summary>
