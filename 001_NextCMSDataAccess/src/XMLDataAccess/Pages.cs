@@ -229,8 +229,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
         {
             lock (FileLock)
             {
-                docPages = XDocument.Load(FilePath);
-                docPageInfoByLang = XDocument.Load(FilePath1);
+                docPages.Root.ReplaceWith(XDocument.Load(FilePath).Root);
+                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(FilePath1).Root);
                 var pages = from d in docPages.Descendants("Page")
                             select new PageModel()
                             {
@@ -286,8 +286,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
         {
             lock (FileLock)
             {
-                docPages = XDocument.Load(FilePath);
-                docPageInfoByLang = XDocument.Load(FilePath1);
+                docPages.Root.ReplaceWith(XDocument.Load(FilePath).Root);
+                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(FilePath1).Root);
                 // Language rows are removed and saved first, so a failure afterwards leaves a page
                 // with no language rows rather than orphaned rows pointing to a missing page.
                 docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("PageId") == id).Remove();
@@ -307,8 +307,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
         {
             lock (FileLock)
             {
-                docPages = XDocument.Load(FilePath);
-                docPageInfoByLang = XDocument.Load(FilePath1);
+                docPages.Root.ReplaceWith(XDocument.Load(FilePath).Root);
+                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(FilePath1).Root);
                 XElement element = docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
                 element.SetElementValue("FileName", page.FileName);
                 docPages.Save(FilePath);

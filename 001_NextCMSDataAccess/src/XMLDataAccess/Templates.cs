@@ -82,7 +82,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         {
             lock (FileLock)
             {
-                doc = XDocument.Load(FilePath);
+                doc.Root.ReplaceWith(XDocument.Load(FilePath).Root);
                 var query = (from d in doc.Descendants("Template")
                              select new TemplateModel
                              {
@@ -127,7 +127,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         {
             lock (FileLock)
             {
-                doc = XDocument.Load(FilePath);
+                doc.Root.ReplaceWith(XDocument.Load(FilePath).Root);
                 // Removing an id that does not exist still saves the file unchanged.
                 doc.Root.Elements("Template").Where(i => (int)i.Element("Id") == id).Remove();
                 doc.Save(FilePath);
@@ -137,7 +137,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         {
             lock (FileLock)
             {
-                doc = XDocument.Load(FilePath);
+                doc.Root.ReplaceWith(XDocument.Load(FilePath).Root);
                 // Null when the id is missing, which makes the next line throw NullReferenceException.
                 var ele = doc.Root.Elements("Template").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
                 // Existing sections are cleared and rebuilt from the model, so the saved list always
