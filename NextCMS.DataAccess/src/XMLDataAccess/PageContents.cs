@@ -39,8 +39,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              LanguageId = (Int32)d.Element("LanguageId"),
-                             Name = (String)d.Element("Name").Value,
-                             Content = (String)d.Element("Content").Value,
+                             Name = d.Element("Name").Value,
+                             Content = d.Element("Content").Value,
                              IsGeneral = (Boolean)d.Element("IsGeneral")
                          };
 
@@ -55,8 +55,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              LanguageId = (Int32)d.Element("LanguageId"),
-                             Name = (String)d.Element("Name").Value,
-                             Content = (String)d.Element("Content").Value,
+                             Name = d.Element("Name").Value,
+                             Content = d.Element("Content").Value,
                              IsGeneral = (Boolean)d.Element("IsGeneral")
                          };
             return result;
@@ -73,8 +73,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              LanguageId = (Int32)d.Element("LanguageId"),
-                             Name = (String)d.Element("Name").Value,
-                             Content = (String)d.Element("Content").Value,
+                             Name = d.Element("Name").Value,
+                             Content = d.Element("Content").Value,
                              IsGeneral = (Boolean)d.Element("IsGeneral")
                          };
 

@@ -47,7 +47,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              PageId = (Int32)d.Element("PageId"),
-                             SectionId = new Guid((String)d.Element("SectionId").Value),
+                             SectionId = new Guid(d.Element("SectionId").Value),
                              ModuleId = (Int32)d.Element("ModuleId"),
                              SubModuleId = (Int32)d.Element("SubModuleId"),
                              DisplayOrder = (Int32)d.Element("DisplayOrder"),
@@ -63,12 +63,12 @@ namespace NextCMS.DataAccess.XMLDataAccess
         public IEnumerable<PageModuleModel> GetById(int pageId, Guid sectionId)
         {
             var result = from d in doc.Descendants("PageModule")
-                         where ((Int32)d.Element("PageId") == pageId && new Guid((String)d.Element("SectionId").Value) == sectionId)
+                         where ((Int32)d.Element("PageId") == pageId && new Guid(d.Element("SectionId").Value) == sectionId)
                          select new PageModuleModel
                          {
                              Id = (Int32)d.Element("Id"),
                              PageId = (Int32)d.Element("PageId"),
-                             SectionId = new Guid((String)d.Element("SectionId").Value),
+                             SectionId = new Guid(d.Element("SectionId").Value),
                              ModuleId = (Int32)d.Element("ModuleId"),
                              SubModuleId = (Int32)d.Element("SubModuleId"),
                              DisplayOrder = (Int32)d.Element("DisplayOrder"),
@@ -93,7 +93,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              PageId = (Int32)d.Element("PageId"),
-                             SectionId = new Guid((String)d.Element("SectionId").Value),
+                             SectionId = new Guid(d.Element("SectionId").Value),
                              ModuleId = (Int32)d.Element("ModuleId"),
                              SubModuleId = (Int32)d.Element("SubModuleId"),
                              DisplayOrder = (Int32)d.Element("DisplayOrder"),
@@ -113,7 +113,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              PageId = (Int32)d.Element("PageId"),
-                             SectionId = new Guid((String)d.Element("SectionId").Value),
+                             SectionId = new Guid(d.Element("SectionId").Value),
                              ModuleId = (Int32)d.Element("ModuleId"),
                              SubModuleId = (Int32)d.Element("SubModuleId"),
                              DisplayOrder = (Int32)d.Element("DisplayOrder"),
@@ -128,12 +128,12 @@ namespace NextCMS.DataAccess.XMLDataAccess
         public IEnumerable<PageModuleModel> GetById(Guid sectionId)
         {
             var result = from d in doc.Descendants("PageModule")
-                         where new Guid((String)d.Element("SectionId").Value) == sectionId
+                         where new Guid(d.Element("SectionId").Value) == sectionId
                          select new PageModuleModel
                          {
                              Id = (Int32)d.Element("Id"),
                              PageId = (Int32)d.Element("PageId"),
-                             SectionId = new Guid((String)d.Element("SectionId").Value),
+                             SectionId = new Guid(d.Element("SectionId").Value),
                              ModuleId = (Int32)d.Element("ModuleId"),
                              SubModuleId = (Int32)d.Element("SubModuleId"),
                              DisplayOrder = (Int32)d.Element("DisplayOrder"),
@@ -149,7 +149,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                          {
                              Id = (Int32)d.Element("Id"),
                              PageId = (Int32)d.Element("PageId"),
-                             SectionId = new Guid((String)d.Element("SectionId").Value),
+                             SectionId = new Guid(d.Element("SectionId").Value),
                              ModuleId = (Int32)d.Element("ModuleId"),
                              SubModuleId = (Int32)d.Element("SubModuleId"),
                              DisplayOrder = (Int32)d.Element("DisplayOrder"),
