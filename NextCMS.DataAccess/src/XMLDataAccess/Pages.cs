@@ -17,7 +17,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         /// request.
         /// </summary>
         string FilePath = System.Web.HttpContext.Current.Server.MapPath("~") + "/App_Data/Pages.xml";
-        string FilePath1 = System.Web.HttpContext.Current.Server.MapPath("~") + "/App_Data/PageInfoByLanguage.xml";
+        string PageInfoByLangFilePath = System.Web.HttpContext.Current.Server.MapPath("~") + "/App_Data/PageInfoByLanguage.xml";
         XDocument docPages = null;
         XDocument docPageInfoByLang = null;
         static readonly object FileLock = new object();
@@ -28,7 +28,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
         public Pages()
         {
             docPages = XDocument.Load(FilePath);
-            docPageInfoByLang = XDocument.Load(FilePath1);
+            docPageInfoByLang = XDocument.Load(PageInfoByLangFilePath);
         }
 
       
@@ -230,7 +230,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
             lock (FileLock)
             {
                 docPages.Root.ReplaceWith(XDocument.Load(FilePath).Root);
-                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(FilePath1).Root);
+                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(PageInfoByLangFilePath).Root);
                 var pages = from d in docPages.Descendants("Page")
                             select new PageModel()
                             {
@@ -265,7 +265,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                 else
                     pageLangId = 1;
 
-                XElement element1 = new XElement("PageInfoByLanguage",
+                XElement pageLangElement = new XElement("PageInfoByLanguage",
                 new XElement("Id", pageLangId),
                 new XElement("PageId", page.Id),
                 new XElement("LanguageId", page.LanguageId),
@@ -274,8 +274,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
                 new XElement("MetaKeywords", page.MetaKeywords),
                 new XElement("MetaDescription",page.MetaDescription)
                 );
-                docPageInfoByLang.Root.Add(element1);
-                docPageInfoByLang.Save(FilePath1);
+                docPageInfoByLang.Root.Add(pageLangElement);
+                docPageInfoByLang.Save(PageInfoByLangFilePath);
 
                 // The caller's model is also changed, since page.Id was overwritten above.
                 return page.Id;
@@ -287,11 +287,11 @@ namespace NextCMS.DataAccess.XMLDataAccess
             lock (FileLock)
             {
                 docPages.Root.ReplaceWith(XDocument.Load(FilePath).Root);
-                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(FilePath1).Root);
+                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(PageInfoByLangFilePath).Root);
                 // Language rows are removed and saved first, so a failure afterwards leaves a page
                 // with no language rows rather than orphaned rows pointing to a missing page.
                 docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("PageId") == id).Remove();
-                docPageInfoByLang.Save(FilePath1);
+                docPageInfoByLang.Save(PageInfoByLangFilePath);
 
                 docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == id).Remove();
                 docPages.Save(FilePath);
@@ -308,7 +308,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
             lock (FileLock)
             {
                 docPages.Root.ReplaceWith(XDocument.Load(FilePath).Root);
-                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(FilePath1).Root);
+                docPageInfoByLang.Root.ReplaceWith(XDocument.Load(PageInfoByLangFilePath).Root);
                 XElement element = docPages.Root.Elements("Page").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
                 element.SetElementValue("FileName", page.FileName);
                 docPages.Save(FilePath);
@@ -319,12 +319,12 @@ namespace NextCMS.DataAccess.XMLDataAccess
                 // for page.LanguageId, with Id taken from the current maximum plus one.
                 if (page.PageLanguageId > 0)
                 {
-                    XElement element1 = docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("Id") == page.PageLanguageId).FirstOrDefault();
-                    element1.SetElementValue("MasterPageId", page.MasterPageId);
-                    element1.SetElementValue("Title", page.Title);
-                    element1.SetElementValue("MetaKeywords", page.MetaKeywords);
-                    element1.SetElementValue("MetaDescription", page.MetaDescription);
-                    docPageInfoByLang.Save(FilePath1);
+                    XElement pageLangElement = docPageInfoByLang.Root.Elements("PageInfoByLanguage").Where(i => (int)i.Element("Id") == page.PageLanguageId).FirstOrDefault();
+                    pageLangElement.SetElementValue("MasterPageId", page.MasterPageId);
+                    pageLangElement.SetElementValue("Title", page.Title);
+                    pageLangElement.SetElementValue("MetaKeywords", page.MetaKeywords);
+                    pageLangElement.SetElementValue("MetaDescription", page.MetaDescription);
+                    docPageInfoByLang.Save(PageInfoByLangFilePath);
                 }
                 else
                 {
@@ -340,7 +340,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                     else
                         pageLangId = 1;
 
-                    XElement element1 = new XElement("PageInfoByLanguage",
+                    XElement pageLangElement = new XElement("PageInfoByLanguage",
                     new XElement("Id", pageLangId),
                     new XElement("PageId", page.Id),
                     new XElement("LanguageId", page.LanguageId),
@@ -349,8 +349,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
                     new XElement("MetaKeywords", page.MetaKeywords),
                     new XElement("MetaDescription", page.MetaDescription)
                     );
-                    docPageInfoByLang.Root.Add(element1);
-                    docPageInfoByLang.Save(FilePath1);
+                    docPageInfoByLang.Root.Add(pageLangElement);
+                    docPageInfoByLang.Save(PageInfoByLangFilePath);
                 }
 
             }

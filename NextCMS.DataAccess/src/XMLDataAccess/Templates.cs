@@ -99,12 +99,12 @@ namespace NextCMS.DataAccess.XMLDataAccess
                 // element.
                 foreach (var item in page.lstPageSections)
                 {
-                    XElement el1 = new XElement("Section",
+                    XElement section = new XElement("Section",
                                      new XElement("Id", item.Id),
                                      new XElement("Name", item.Name),
                                      new XElement("SectionId", item.SectionId)
                                      );
-                        Sections.Add(el1);
+                        Sections.Add(section);
                 }
                 XElement el = new XElement("Template",
                     new XElement("Id",page.Id),
