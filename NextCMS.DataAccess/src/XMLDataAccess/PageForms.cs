@@ -102,7 +102,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
             // Get the element to edit
             XElement el = doc.Root.Elements("PageForm").Where(i => (int)i.Element("Id") == page.Id).FirstOrDefault();
   
-               el = page.EditElement(page, el);
+            page.EditElement(page, el);
   
             // EditElement is expected to change the element in place; its return value is not put
             // back into the document.

@@ -148,8 +148,8 @@ namespace NextCMS.DataAccess.XMLDataAccess
             if (items.Count() > 0) page.Id = items.Max(s => s.Id) + 1;
             else page.Id = 1;
 
-            // create the new id element for SiteLangauges
-            XElement newID = new XElement(Descendants,
+            // create the new SiteLanguage element
+            XElement newLanguage = new XElement(Descendants,
                                   new XElement("Id", page.Id),
                                   new XElement("SiteId", page.SiteId),
                                   new XElement("LangCode", page.LangCode),
@@ -158,7 +158,7 @@ namespace NextCMS.DataAccess.XMLDataAccess
                               );
 
             // save elemnet
-            doc.Root.Add(newID);
+            doc.Root.Add(newLanguage);
 
             // save file
             doc.Save(FilePath);
